@@ -1,0 +1,24 @@
+namespace installer.Properties
+{
+    internal class Resources
+    {
+        private static global::System.Resources.ResourceManager resourceMan;
+
+        internal static global::System.Resources.ResourceManager ResourceManager
+        {
+            get
+            {
+                if (resourceMan == null)
+                {
+                    resourceMan = new global::System.Resources.ResourceManager("installer.Properties.Resources", typeof(Resources).Assembly);
+                }
+                return resourceMan;
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap action_refresh
+        {
+            get { return (global::System.Drawing.Bitmap)ResourceManager.GetObject("action_refresh"); }
+        }
+    }
+}
