@@ -11,16 +11,31 @@ namespace installer.tests
     [TestFixture]
     public class mainTests : formTest
     {
-        private static Dictionary<string, string> settings(string file)
+        // settings.xml as "id=value" lines
+        private static string settings()
         {
-            Dictionary<string, string> values = new Dictionary<string, string>();
             XmlDocument xDoc = new XmlDocument();
-            xDoc.Load(file);
+            xDoc.Load("settings.xml");
+            string values = "";
             foreach (XmlNode setting in xDoc.FirstChild.ChildNodes)
             {
-                values.Add(setting.Attributes["id"].Value, setting.Attributes["value"].Value);
+                values += setting.Attributes["id"].Value + "=" + setting.Attributes["value"].Value + "\n";
             }
             return values;
+        }
+
+        // Ticks the NFS box, answers Yes and saves the share nas:/export/media.
+        private void tickNfs()
+        {
+            then("Yes");
+            then(dialog =>
+            {
+                find(dialog, "serverTextBox").Text = "nas";
+                find(dialog, "pathTextBox").Text = "/export/media";
+                ((Button)find(dialog, "saveBtn")).PerformClick();
+            });
+            control<CheckBox>("nfsCheckBox").Checked = true;
+            pump();
         }
 
         private static string[] volume(string path)
@@ -78,14 +93,7 @@ namespace installer.tests
             });
             control<CheckBox>("networkingCheckBox").Checked = true;
             pump();
-            Dictionary<string, string> values = settings("settings.xml");
-            Assert.AreEqual("wired", values["nm.network"]);
-            Assert.AreEqual("false", values["nm.dhcp"]);
-            Assert.AreEqual("10.1.2.3", values["nm.address"]);
-            Assert.AreEqual("255.255.255.0", values["nm.netmask"]);
-            Assert.AreEqual("10.1.2.1", values["nm.gateway"]);
-            Assert.AreEqual("10.1.2.2", values["nm.dns"]);
-            Assert.IsFalse(values.ContainsKey("nm.wlan.ssid"));
+            Assert.AreEqual("nm.network=wired\nnm.dhcp=false\nnm.address=10.1.2.3\nnm.netmask=255.255.255.0\nnm.gateway=10.1.2.1\nnm.dns=10.1.2.2\n", settings());
             Assert.IsTrue(control<CheckBox>("networkingCheckBox").Checked);
         }
 
@@ -114,13 +122,7 @@ namespace installer.tests
             control<CheckBox>("networkingCheckBox").Checked = true;
             pump();
             Assert.AreEqual(1, form.networkForm.NetworkType);
-            Dictionary<string, string> values = settings("settings.xml");
-            Assert.AreEqual("wireless", values["nm.network"]);
-            Assert.AreEqual("true", values["nm.dhcp"]);
-            Assert.AreEqual("home", values["nm.wlan.ssid"]);
-            Assert.AreEqual("WPA/WPA2", values["nm.wlan.security"]);
-            Assert.AreEqual("secret key", values["nm.wlan.key"]);
-            Assert.IsFalse(values.ContainsKey("nm.address"));
+            Assert.AreEqual("nm.network=wireless\nnm.dhcp=true\nnm.wlan.ssid=home\nnm.wlan.security=WPA/WPA2\nnm.wlan.key=secret key\n", settings());
 
             open();
             Assert.IsTrue(control<CheckBox>("networkingCheckBox").Checked);
@@ -134,15 +136,7 @@ namespace installer.tests
         {
             open();
             CheckBox nfs = control<CheckBox>("nfsCheckBox");
-            then("Yes");
-            then(dialog =>
-            {
-                find(dialog, "serverTextBox").Text = "nas";
-                find(dialog, "pathTextBox").Text = "/export/media";
-                ((Button)find(dialog, "saveBtn")).PerformClick();
-            });
-            nfs.Checked = true;
-            pump();
+            tickNfs();
             Assert.IsTrue(nfs.Checked);
             Assert.IsFalse(control<CheckBox>("usbInstallBtn").Enabled);
             Assert.AreEqual("nas:/export/media\n", File.ReadAllText("NFS"));
@@ -187,14 +181,7 @@ namespace installer.tests
         {
             File.WriteAllText("settings.xml", "<settings><setting id=\"nm.network\" value=\"wireless\" /></settings>");
             open();
-            then("Yes");
-            then(dialog =>
-            {
-                find(dialog, "serverTextBox").Text = "nas";
-                find(dialog, "pathTextBox").Text = "/export/media";
-                ((Button)find(dialog, "saveBtn")).PerformClick();
-            });
-            control<CheckBox>("nfsCheckBox").Checked = true;
+            tickNfs();
             control<CheckBox>("licenseCheckBox").Checked = true;
             control<ListView>("DevicesListView").Items[1].Checked = true;
             string done = null;
