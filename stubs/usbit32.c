@@ -13,13 +13,15 @@ static volatile unsigned progress;
 
 static int byname(const void *a, const void *b) { return strcmp(a, b); }
 
+/* The drive's file name, NAME.img, or NULL for no such drive. */
+static const char *named(unsigned device) { return device >= 1 && device <= count ? names[device - 1] : NULL; }
+
 /* The drive file's path, or with volume set its volume folder's path ending in '/'; 0 for no such drive. */
 static int drive(unsigned device, char *path, size_t size, int volume)
 {
-	const char *name;
-	if (device < 1 || device > count)
+	const char *name = named(device);
+	if (!name)
 		return 0;
-	name = names[device - 1];
 	if (volume)
 		snprintf(path, size, "%s/%.*s/", getenv("USBIT32_DRIVES"), (int)strlen(name) - 4, name);
 	else
@@ -59,38 +61,32 @@ unsigned GetNextDevice(int physical) { return cursor < count ? ++cursor : 0; }
 
 static int text(char *out, unsigned size, const char *value)
 {
+	if (!value)
+		return 0;
 	snprintf(out, size, "%s", value);
 	return 1;
 }
 
-int GetFriendlyName(unsigned device, char *out, unsigned size)
-{
-	return device >= 1 && device <= count && text(out, size, names[device - 1]);
-}
+int GetFriendlyName(unsigned device, char *out, unsigned size) { return text(out, size, named(device)); }
 
 int GetVolumePath(unsigned device, char *out, unsigned size) { return drive(device, out, size, 1); }
 
 int GetVolumeName(unsigned device, char *out, unsigned size)
 {
-	char name[256];
-	if (device < 1 || device > count)
+	const char *name = named(device);
+	if (!name)
 		return 0;
-	snprintf(name, sizeof name, "%.*s", (int)strlen(names[device - 1]) - 4, names[device - 1]);
-	return text(out, size, name);
+	snprintf(out, size, "%.*s", (int)strlen(name) - 4, name);
+	return 1;
 }
 
-int GetVolumeFS(unsigned device, char *out, unsigned size)
-{
-	return device >= 1 && device <= count && text(out, size, "FAT32");
-}
+int GetVolumeFS(unsigned device, char *out, unsigned size) { return text(out, size, named(device) ? "FAT32" : NULL); }
 
 unsigned GetSerialNumber(unsigned device, char *out, unsigned size)
 {
-	char serial[32];
-	if (device < 1 || device > count)
+	if (!named(device))
 		return 0;
-	snprintf(serial, sizeof serial, "USBIT32-%04u", device);
-	text(out, size, serial);
+	snprintf(out, size, "USBIT32-%04u", device);
 	return strlen(out);
 }
 
