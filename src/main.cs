@@ -185,12 +185,17 @@ namespace installer
                 catch
                 {
                     error();
+                    e.Cancel = true;
                 }
             }
         }
 
         private void imageDownloaderBgWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Cancelled)
+            {
+                return;
+            }
             StatusProgressBar.Style = ProgressBarStyle.Continuous;
             StatusProgressBar.Value = 0;
             restoreTimer.Interval = 1000;
@@ -204,7 +209,11 @@ namespace installer
         void _bg_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             successForm successform;
-            if (networkingCheckBox.Checked)
+            if (e.Error != null)
+            {
+                error();
+            }
+            else if (networkingCheckBox.Checked)
             {
                 if (networkForm.NetworkType == 0)
                 {
@@ -237,7 +246,10 @@ namespace installer
                 }));
             uint r = 0;
             eraseMBR();
-            usbit32.RestoreVolume(Convert.ToUInt16(deviceID), "installer.img.gz", 1, true, true, true, ref r);
+            if (!usbit32.RestoreVolume(Convert.ToUInt16(deviceID), "installer.img.gz", 1, true, true, true, ref r))
+            {
+                throw new IOException("The image could not be restored (error " + r + ")");
+            }
 
 			restoreui();
 
@@ -245,7 +257,7 @@ namespace installer
             usbit32.GetVolumePath(Convert.ToUInt16(deviceID), vpath, 100);
             if (usbInstallBtn.Checked)
             {
-                File.Create(vpath.ToString() + "usb");
+                File.Create(vpath.ToString() + "usb").Close();
             }
             if (File.Exists("settings.xml"))
             {
@@ -283,12 +295,16 @@ namespace installer
 		{  
 			if (verifySelection()) 
             {
-                eraseMBR();
+                if (!eraseMBR())
+                {
+                    error();
+                    return;
+                }
 				restoreui();
                 MessageBox.Show("Your device was erased successfully" + Environment.NewLine + Environment.NewLine + "This means the full space of the device will show up in Windows, and you can format it through My Computer or Disk Management", "Device erased", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
 		}
-		private void eraseMBR()
+		private bool eraseMBR()
 		{
             BinaryWriter bw;
             bw = new BinaryWriter(File.Open("mbr.img", FileMode.Create));
@@ -298,12 +314,16 @@ namespace installer
             }
             bw.Close();
             uint r = 0;
-            usbit32.RestoreVolume(Convert.ToUInt16(deviceID), "mbr.img", 0, true, true, true, ref r);
+            bool erased = usbit32.RestoreVolume(Convert.ToUInt16(deviceID), "mbr.img", 0, true, true, true, ref r);
             File.Delete("mbr.img");
+            return erased;
         }
 		private void main_FormClosing(object sender, FormClosingEventArgs e)
 		{
-			Application.Exit();
+			if (e.CloseReason != CloseReason.ApplicationExitCall)
+			{
+				Application.Exit();
+			}
 		}
 
         private void refreshBtn_Click(object sender, EventArgs e)

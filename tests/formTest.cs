@@ -17,6 +17,7 @@ namespace installer.tests
         protected List<string> seen;
         private Queue<Action<Form>> steps;
         private System.Windows.Forms.Timer answerer;
+        private Form answered;
         private string home, dir;
 
         [SetUp]
@@ -128,8 +129,10 @@ namespace installer.tests
         {
             foreach (Form dialog in Application.OpenForms)
             {
-                if (!(dialog is main) && dialog.Visible && steps.Count > 0)
+                // a dialog shown by a worker can still look open after its answer: answer each one once
+                if (!(dialog is main) && dialog != answered && dialog.Visible && steps.Count > 0)
                 {
+                    answered = dialog;
                     steps.Dequeue()(dialog);
                     return;
                 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
+using System.Net;
 using System.Windows.Forms;
 using System.Xml;
 using NUnit.Framework;
@@ -219,6 +220,34 @@ namespace installer.tests
         }
 
         [Test]
+        public void install_failedDownloadOrRestoreShowsErrorAndNoSuccess()
+        {
+            open();
+            control<CheckBox>("licenseCheckBox").Checked = true;
+            control<ListView>("DevicesListView").Items[0].Checked = true;
+            Button install = control<Button>("InstallBtn");
+            IWebProxy proxy = WebRequest.DefaultWebProxy;
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:1");
+            then("OK");
+            install.PerformClick();
+            pump();
+            WebRequest.DefaultWebProxy = proxy;
+            // the next dialog: the Error of the install below, unless the failed one still goes on to success
+            then("OK");
+            for (DateTime until = DateTime.Now.AddSeconds(1); DateTime.Now < until; Application.DoEvents())
+            {
+            }
+            Assert.AreEqual(new[] { "Error" }, seen);
+            Assert.AreEqual(filled(1 << 20), File.ReadAllBytes(Path.Combine(drives, "sd1.img")));
+
+            // the drive is pulled out after it was listed
+            File.Delete(Path.Combine(drives, "sd1.img"));
+            install.PerformClick();
+            pump();
+            Assert.AreEqual(new[] { "Error", "Error" }, seen);
+        }
+
+        [Test]
         public void install_refusedWithoutLicenceOrWithNoneOrTwoDrivesTicked()
         {
             open();
@@ -243,7 +272,7 @@ namespace installer.tests
         }
 
         [Test]
-        public void format_zeroesOnlyTheDrivesFirst512Bytes()
+        public void format_zeroesOnlyTheDrivesFirst512BytesAndFailsOnAPulledDrive()
         {
             open();
             control<CheckBox>("licenseCheckBox").Checked = true;
@@ -255,7 +284,15 @@ namespace installer.tests
             Array.Clear(erased, 0, 512);
             Assert.AreEqual(erased, File.ReadAllBytes(Path.Combine(drives, "sd1.img")));
             Assert.AreEqual(filled(1 << 20), File.ReadAllBytes(Path.Combine(drives, "sd2.img")));
-            Assert.AreEqual(new[] { "Device erased" }, seen);
+
+            // a drive pulled out after it was listed is not reported erased
+            control<ListView>("DevicesListView").Items[0].Checked = false;
+            control<ListView>("DevicesListView").Items[1].Checked = true;
+            File.Delete(Path.Combine(drives, "sd2.img"));
+            then("OK");
+            control<Button>("formatDeviceBtn").PerformClick();
+            pump();
+            Assert.AreEqual(new[] { "Device erased", "Error" }, seen);
         }
     }
 }
