@@ -17,7 +17,7 @@ namespace installer
 	public class main : Form
 	{
 	  
-		private int deviceID = new int();
+		private int deviceID = 0;
 		public bool allowCheck = false;
 		
 		private System.ComponentModel.IContainer components;
@@ -143,7 +143,7 @@ namespace installer
 			StringBuilder vfs = new StringBuilder(100);		
 			StringBuilder vpath = new StringBuilder(100);
 			StringBuilder vName = new StringBuilder(100);
-			UInt64 devSize = new UInt64();
+			UInt64 devSize = 0;
 			StringBuilder serial = new StringBuilder(100);
 		
 			while (dev != 0) 
@@ -347,8 +347,7 @@ namespace installer
         {
             if (usbInstallBtn.Checked)
             {
-                DialogResult result = DialogResult.None;
-                result = MessageBox.Show("Do you really want to do this? This is for advanced users only.", "Are you sure?", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                DialogResult result = MessageBox.Show("Do you really want to do this? This is for advanced users only.", "Are you sure?", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                 if (result == DialogResult.No)
                 {
                     usbInstallBtn.Checked = false;
@@ -413,8 +412,7 @@ namespace installer
                 {
 
 
-                    DialogResult result = DialogResult.None;
-                    result = MessageBox.Show("Do you really want to do this? This is for advanced users only." + Environment.NewLine + Environment.NewLine + "This allows you to install Raspbmc to an NFS share. The card is still needed for booting, but provides improved performance." + Environment.NewLine + Environment.NewLine + "The following options on your exports are recommended: rw,async,no_root_squash,no_all_squash,no_subtree_check", "Are you sure?", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                    DialogResult result = MessageBox.Show("Do you really want to do this? This is for advanced users only." + Environment.NewLine + Environment.NewLine + "This allows you to install Raspbmc to an NFS share. The card is still needed for booting, but provides improved performance." + Environment.NewLine + Environment.NewLine + "The following options on your exports are recommended: rw,async,no_root_squash,no_all_squash,no_subtree_check", "Are you sure?", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                     if (result == DialogResult.No)
                     {
                         nfsCheckBox.Checked = false;
