@@ -156,11 +156,11 @@ namespace installer
 				usbit32.GetSerialNumber(dev, serial, 100);
 
 				
-				ListViewItem deviceType = new ListViewItem();
-				deviceType.Text = dev.ToString();
-				deviceType.SubItems.Add(vName.ToString() + " (" + vpath.ToString().TrimEnd('\\') + ")");
-				deviceType.SubItems.Add(vendor.ToString());
-				DevicesListView.Items.Add(deviceType);
+				ListViewItem deviceItem = new ListViewItem();
+				deviceItem.Text = dev.ToString();
+				deviceItem.SubItems.Add(vName.ToString() + " (" + vpath.ToString().TrimEnd('\\') + ")");
+				deviceItem.SubItems.Add(vendor.ToString());
+				DevicesListView.Items.Add(deviceItem);
 				dev = usbit32.GetNextDevice(true);
 			}
 		}
