@@ -18,6 +18,7 @@ namespace installer.tests
         private Queue<Action<Form>> steps;
         private System.Windows.Forms.Timer answerer;
         private Form answered;
+        private int answering;
         private string home, dir;
 
         [SetUp]
@@ -26,6 +27,7 @@ namespace installer.tests
             home = Environment.CurrentDirectory;
             seen = new List<string>();
             steps = new Queue<Action<Form>>();
+            answering = 0;
             dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             drives = Path.Combine(dir, "drives");
             Directory.CreateDirectory(drives);
@@ -117,7 +119,7 @@ namespace installer.tests
         protected void pump()
         {
             DateTime deadline = DateTime.Now.AddSeconds(30);
-            while (steps.Count > 0 && DateTime.Now < deadline)
+            while ((steps.Count > 0 || answering > 0) && DateTime.Now < deadline)
             {
                 Application.DoEvents();
                 Thread.Sleep(10);
@@ -133,7 +135,14 @@ namespace installer.tests
                 if (!(dialog is main) && dialog != answered && dialog.Visible && steps.Count > 0)
                 {
                     answered = dialog;
-                    steps.Dequeue()(dialog);
+                    Action<Form> step = steps.Dequeue();
+                    // a dialog that a worker shows is answered on the worker's thread
+                    Interlocked.Increment(ref answering);
+                    dialog.BeginInvoke(new MethodInvoker(() =>
+                    {
+                        step(dialog);
+                        Interlocked.Decrement(ref answering);
+                    }));
                     return;
                 }
             }
