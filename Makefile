@@ -13,10 +13,14 @@ run/www/installer.img.gz:
 	mkdir -p run/www run/drives
 	seq 1 100000 | gzip > $@
 
+# Now and then Mono cannot open the new Xvfb display at its start: the tests then run once more.
 test: build run/www/installer.img.gz
 	xbuild /nologo /v:q tests/installer.tests.csproj
 	python3 stubs/download-server.py $(PORT) run/www & server=$$!; \
-	xvfb-run -a nunit-console -nologo tests/bin/installer.tests.dll; status=$$?; kill $$server; exit $$status
+	xvfb-run -a nunit-console -nologo tests/bin/installer.tests.dll; status=$$?; \
+	if grep -q "Could not open display" TestResult.xml; then \
+		xvfb-run -a nunit-console -nologo tests/bin/installer.tests.dll; status=$$?; fi; \
+	kill $$server; exit $$status
 
 run: build run/www/installer.img.gz
 	[ -e run/drives/sdcard.img ] || truncate -s 8M run/drives/sdcard.img
