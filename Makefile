@@ -17,9 +17,10 @@ run/www/installer.img.gz:
 test: build run/www/installer.img.gz
 	xbuild /nologo /v:q tests/installer.tests.csproj
 	python3 stubs/download-server.py $(PORT) run/www & server=$$!; \
-	xvfb-run -a nunit-console -nologo tests/bin/installer.tests.dll; status=$$?; \
-	if grep -q "Could not open display" TestResult.xml; then \
-		xvfb-run -a nunit-console -nologo tests/bin/installer.tests.dll; status=$$?; fi; \
+	for try in 1 2; do \
+		xvfb-run -a nunit-console -nologo tests/bin/installer.tests.dll; status=$$?; \
+		grep -q "Could not open display" TestResult.xml || break; \
+	done; \
 	kill $$server; exit $$status
 
 run: build run/www/installer.img.gz

@@ -131,7 +131,7 @@ namespace installer.tests
         {
             foreach (Form dialog in Application.OpenForms)
             {
-                // a dialog shown by a worker can still look open after its answer: answer each one once
+                // a dialog still looks open until its answer has run, a worker's even after it: answer each one once
                 if (!(dialog is main) && dialog != answered && dialog.Visible && steps.Count > 0)
                 {
                     answered = dialog;
